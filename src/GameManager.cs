@@ -610,8 +610,6 @@ public class GameManager : MonoBehaviour
 				informationPane.renderer.enabled = false;
 				informationPane = GameObject.FindGameObjectWithTag("multifunctionScaninfopane");
 				informationPane.renderer.enabled = false;
-				informationPane = GameObject.FindGameObjectWithTag("multifunctionScan");
-				informationPane.renderer.enabled = false;
 				informationPane = GameObject.FindGameObjectWithTag("gamingPcinfopane");
 				informationPane.renderer.enabled = false;
 				informationPane = GameObject.FindGameObjectWithTag("lowPcinfopane");
@@ -619,12 +617,6 @@ public class GameManager : MonoBehaviour
 				informationPane = GameObject.FindGameObjectWithTag("mediumPcinfopane");
 				informationPane.renderer.enabled = false;
 				informationPane = GameObject.FindGameObjectWithTag("portablescaninfopane");
-				informationPane.renderer.enabled = false;
-				informationPane = GameObject.FindGameObjectWithTag("gamingPc");
-				informationPane.renderer.enabled = false;
-				informationPane = GameObject.FindGameObjectWithTag("lowPc");
-				informationPane.renderer.enabled = false;
-				informationPane = GameObject.FindGameObjectWithTag("mediumPc");
 				informationPane.renderer.enabled = false;
 				informationPane = GameObject.FindGameObjectWithTag("scaninfopane");
 				informationPane.renderer.enabled = false;

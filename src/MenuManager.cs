@@ -21,7 +21,7 @@ public class MenuManager : MonoBehaviour
 		Time.timeScale = 1F;
 		currentPage = Page.Main;
 		if (GlobalControl.globalUserId != -1)
-			StartCoroutine(HandleGetUserResults(GlobalControl.globalUserId, GlobalControl.globalLevelId));
+			StartCoroutine(HandleGetUserResults(GlobalControl.globalUserId, 1));
 	}
 	
 	void Update()
