@@ -117,7 +117,7 @@ public class GameTests : IDisposable
 		Assert.Contains("Label 1. dave   110\nLabel 2. carol   50\n", Run("click Leaderboard", "frames 1", "screen"));
 
 		Ask("/setResults?user_id=" + carol + "&score=90&time=30&level_id=2");
-		Assert.DoesNotContain("Leaderboard\n", Run("key escape", "screen").Replace("Button Leaderboard\n", ""));
+		Assert.DoesNotContain("Box Leaderboard", Run("key escape", "screen"));
 		Assert.Contains("Label 1. carol   140\nLabel 2. dave   110\n", Run("click Leaderboard", "frames 1", "screen"));
 	}
 

@@ -18,7 +18,6 @@ public class GameServer
 		server.thread.Join();
 	}
 
-
 	public GameServer(int port)
 	{
 		listener.Prefixes.Add("http://localhost:" + port + "/");
