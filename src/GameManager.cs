@@ -380,11 +380,11 @@ public class GameManager : MonoBehaviour
 	public void ProcessTextFile()
 	{		
 		//Split text in lines
-		string[] lines = textFile.text.Split("\n"[0]);
+		string[] lines = textFile.text.Split(new char[] {'\r', '\n'}, System.StringSplitOptions.RemoveEmptyEntries);
 		// Line format is type|question&answer#answer, e.g. 2|Pick the input
 		// devices&keyboard#mouse. Text after a second | or & is ignored, and a missing | or &
-		// throws. Lines split on \n only, so a trailing empty line fails int.Parse and a \r stays
-		// on the last answer.
+		// throws. Empty lines and \r are skipped, so a trailing newline or Windows line endings
+		// leave no empty line and no \r on the last answer.
 		int arrayNo = 0;
 		
 		//For each line

@@ -56,7 +56,7 @@ public class MessageControl : MonoBehaviour
 		switch(bubbleSize)
 		{
 		default:
-			GUILayout.BeginArea(new Rect(Screen.width-360, Screen.height/2, bubbleMediumFrame.width, bubbleSmallFrame.height),bubbleSmallFrame);
+			GUILayout.BeginArea(new Rect(Screen.width-360, Screen.height/2, bubbleSmallFrame.width, bubbleSmallFrame.height),bubbleSmallFrame);
 			break;
 		case 1:
 			GUILayout.BeginArea(new Rect(Screen.width-360, Screen.height/2.5f, bubbleBigFrame.width, bubbleBigFrame.height),bubbleBigFrame);

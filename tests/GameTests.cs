@@ -145,6 +145,9 @@ public class GameTests : IDisposable
 	public void LevelPlayScoresPicksOfTypesTwoAndThreeAndHintsAfterFifteenSeconds()
 	{
 		GameManager gameManager = Level(3);
+		//A level file with Windows line endings and a final newline reads the same
+		gameManager.textFile.text = gameManager.textFile.text.Replace("\n", "\r\n") + "\r\n";
+		gameManager.ProcessTextFile();
 		//Line 4 of Level3.txt asks for every computer, line 6 for one of three printers
 		gameManager.randomOrder[0] = 3;
 		gameManager.randomOrder[1] = 5;
@@ -156,6 +159,7 @@ public class GameTests : IDisposable
 		Assert.Equal(0, gameManager.score);
 		Run("pick mediumPc");
 		Assert.Equal(10, gameManager.score);
+		Assert.Contains("Area small bubble 260x120\nLabel Correct", Run("frames 1", "screen"));
 
 		AwaitAnswer(gameManager);
 		screen = Run("frames 1", "screen");

@@ -138,7 +138,7 @@ public static class Program
 	{
 		OptionsControl options = holder.AddComponent<OptionsControl>();
 		options.audioClick = click;
-		options.optionsFrame = new Texture2D(600, 400);
+		options.optionsFrame = new Texture2D(600, 400) { name = "options" };
 		options.starFrames = Enumerable.Range(0, 6).Select(level => new Texture2D(300, 60) { name = "stars " + level }).ToArray();
 	}
 
@@ -149,7 +149,7 @@ public static class Program
 		GameManager gameManager = controller.AddComponent<GameManager>();
 		string questions = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Levels", "Level" + level + ".txt"));
 		gameManager.textFile = new TextAsset { text = questions };
-		gameManager.totalQuestions = questions.Split('\n').Length;
+		gameManager.totalQuestions = questions.Split(new char[] {'\r', '\n'}, StringSplitOptions.RemoveEmptyEntries).Length;
 		gameManager.audioClock = new AudioClip { name = "clock" };
 		PauseControl pauseControl = controller.AddComponent<PauseControl>();
 		pauseControl.darkTexture = new Texture2D(1280, 720) { name = "dark" };
@@ -162,9 +162,9 @@ public static class Program
 		model.transform.position = new Vector3(-8.6f, 1.7f, 5.4f);
 		model.AddComponent<AnimationControl>().gameController = controller;
 		MessageControl messageControl = model.AddComponent<MessageControl>();
-		messageControl.bubbleSmallFrame = new Texture2D(340, 120);
-		messageControl.bubbleMediumFrame = new Texture2D(340, 200);
-		messageControl.bubbleBigFrame = new Texture2D(340, 300);
+		messageControl.bubbleSmallFrame = new Texture2D(260, 120) { name = "small bubble" };
+		messageControl.bubbleMediumFrame = new Texture2D(340, 200) { name = "medium bubble" };
+		messageControl.bubbleBigFrame = new Texture2D(340, 300) { name = "big bubble" };
 		gameManager.modelController = model;
 
 		//The fly-in ends in front of the model, facing the devices behind it

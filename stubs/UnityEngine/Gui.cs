@@ -40,7 +40,7 @@ namespace UnityEngine
 		}
 
 		//What is drawn fully transparent is not seen
-		static void Record(string kind, string text)
+		internal static void Record(string kind, string text)
 		{
 			if (color.a > 0)
 				Host.drawn.Add(kind + " " + text + (enabled ? "" : " (disabled)"));
@@ -136,8 +136,10 @@ namespace UnityEngine
 		{
 		}
 
+		//The area's background and size are recorded
 		public static void BeginArea(Rect screenRect, Texture image)
 		{
+			GUI.Record("Area", image.name + " " + screenRect.width + "x" + screenRect.height);
 		}
 
 		public static void EndArea()
