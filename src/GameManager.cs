@@ -290,7 +290,7 @@ public class GameManager : MonoBehaviour
 		// The answer entry is turned into a string and split on '%'. Piece 0 feeds CheckTagType3,
 		// and pieces 1 to 3 are read by hideSceneObjects.
 		string userAnswerString = answerList [randomOrder [questionCount]].toString ();
-		string[] userAnswerArray = userAnswerString.Split ("%" [0]);
+		string[] userAnswerArray = userAnswerString.Split ('%');
 		string correctAnswer = userAnswerArray [0];
 
 		//Check what object was clicked, returns null if none was clicked
@@ -391,19 +391,19 @@ public class GameManager : MonoBehaviour
 		foreach (string line in lines) 
 		{
 			//Split question and answer
-			string[] parts = line.Split("|"[0]);
+			string[] parts = line.Split('|');
 
 			//Check question Type
 			questionTypeList[arrayNo] = int.Parse(parts[0]);
 
 			//Get question and answer
-			string[] divisor = parts[1].Split("&"[0]);
+			string[] divisor = parts[1].Split('&');
 
 			//Get question
 			questionList [arrayNo] = divisor [0];
 			
 			//Get correct answer (can be 1 or more objects)
-			string[] allAnswers = divisor[1].Split("#"[0]);
+			string[] allAnswers = divisor[1].Split('#');
 			
 			string[] words = new string[allAnswers.Length];
 			int wordNo = 0;
@@ -480,7 +480,7 @@ public class GameManager : MonoBehaviour
 	{
 		// The expected tag is the second comma-separated field, so an entry with no comma throws
 		// IndexOutOfRangeException.
-		string[] correctAnswerSplit = correctAnswer.Split (","[0]);
+		string[] correctAnswerSplit = correctAnswer.Split (',');
 		string type = correctAnswerSplit [1];
 		if (type == userAnswer) 
 		{
@@ -501,7 +501,7 @@ public class GameManager : MonoBehaviour
 			//Get object tags
 			string userAnswerString = answerList [randomOrder [questionCount]].toString ();
 			// The entry needs at least four '%' pieces, or the reads below throw.
-			string[] userAnswerArray = userAnswerString.Split ("%" [0]);
+			string[] userAnswerArray = userAnswerString.Split ('%');
 			string correctAnswer = userAnswerArray [1].ToString ();
 			string controlAnswer1 = userAnswerArray [2].ToString ();
 			// Every tag listed below must be on an active object in the scene, or
