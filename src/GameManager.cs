@@ -69,8 +69,6 @@ public class GameManager : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-		bool boolCheck = true;
-
 		//Add up to time variable
 		if (answerActive)
 			time += Time.deltaTime;
@@ -110,7 +108,7 @@ public class GameManager : MonoBehaviour
 			{
 				// hideSceneObjects sets hidedObjects, so this hides objects once per type-3
 				// question.
-				if(questionTypeList[randomOrder[questionCount]] == 3 && hidedObjects != boolCheck)
+				if(questionTypeList[randomOrder[questionCount]] == 3 && !hidedObjects)
 					hideSceneObjects ();	
 
 				//Check that the level is running and that the game is not paused and that no deatail are display
@@ -306,7 +304,7 @@ public class GameManager : MonoBehaviour
 			//If the answer is correct the question type will be animated
 			if (questionTypeList [randomOrder [questionCount]] == 3) 
 			{
-				if (CheckTagType3 (userAnswer, userAnswerArray [0].ToString ())) 
+				if (CheckTagType3 (userAnswer, correctAnswer)) 
 				{
 					StartCoroutine (modelController.GetComponent<AnimationControl> ().CorrectAnswer ());
 					currentState = LevelState.transition;
@@ -359,8 +357,8 @@ public class GameManager : MonoBehaviour
 	//Check what object was clicked, returns null if none was clicked
 	public string CheckCollider()
 	{
-		Ray ray = new Ray ();
-		RaycastHit hit = new RaycastHit ();
+		Ray ray;
+		RaycastHit hit;
 		
 		string objectAnswer = null;
 		// Nothing beyond 20 units is hit, and a miss returns null.
@@ -404,15 +402,7 @@ public class GameManager : MonoBehaviour
 			
 			//Get correct answer (can be 1 or more objects)
 			string[] allAnswers = divisor[1].Split('#');
-			
-			string[] words = new string[allAnswers.Length];
-			int wordNo = 0;
-			foreach (string word in allAnswers)
-			{
-				words[wordNo] = word;
-				wordNo++;
-			}
-			answerList[arrayNo] = (UnityScript.Lang.Array)(System.Array)words;
+			answerList[arrayNo] = (UnityScript.Lang.Array)allAnswers;
 			
 			arrayNo++;
 		}
@@ -502,11 +492,11 @@ public class GameManager : MonoBehaviour
 			string userAnswerString = answerList [randomOrder [questionCount]].toString ();
 			// The entry needs at least four '%' pieces, or the reads below throw.
 			string[] userAnswerArray = userAnswerString.Split ('%');
-			string correctAnswer = userAnswerArray [1].ToString ();
-			string controlAnswer1 = userAnswerArray [2].ToString ();
+			string correctAnswer = userAnswerArray [1];
+			string controlAnswer1 = userAnswerArray [2];
 			// Every tag listed below must be on an active object in the scene, or
 			// FindGameObjectWithTag returns null.
-			string controlAnswer2 = userAnswerArray [3].ToString ();
+			string controlAnswer2 = userAnswerArray [3];
 
 			//Array list of all pickable objects 
 			string[] tags = new string[] {
@@ -563,7 +553,6 @@ public class GameManager : MonoBehaviour
 	//Show all objects
 	public void showSceneObjects()
 	{
-		bool boolCheck = true;
 		// This must list the same tags as hideSceneObjects so that every hidden object is shown
 		// again.
 		string[] tags = new string[] 
@@ -591,7 +580,7 @@ public class GameManager : MonoBehaviour
 		};
 
 		//Search list of al pickable objects
-		if (hidedObjects == boolCheck)
+		if (hidedObjects)
 		{
 			foreach(string tag in tags)
 			{

@@ -22,7 +22,6 @@ public class MessageControl : MonoBehaviour
 
 	public void OnGUI()
 	{
-		float guiAlpha = this.guiAlpha;
 		Color colorOpacity = GUI.color;
 		colorOpacity.a = guiAlpha;
 		GUI.color = colorOpacity;

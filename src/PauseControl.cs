@@ -44,9 +44,8 @@ public class PauseControl : MonoBehaviour
 	{
 		if (IsGamePaused())
 		{
-			int sceneDepth = 0;
 			// Depth 0 draws above the main menu's depth 1.
-			GUI.depth = sceneDepth;
+			GUI.depth = 0;
 			float guiAlpha = 0.85F;
 			Color colorOpacity = GUI.color;
 			colorOpacity.a = guiAlpha;
