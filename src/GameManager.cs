@@ -287,9 +287,9 @@ public class GameManager : MonoBehaviour
 	{
 		// The answer entry is turned into a string and split on '%'. Piece 0 feeds CheckTagType3,
 		// and pieces 1 to 3 are read by hideSceneObjects.
-		string userAnswerString = answerList [randomOrder [questionCount]].toString ();
-		string[] userAnswerArray = userAnswerString.Split ('%');
-		string correctAnswer = userAnswerArray [0];
+		string answerString = answerList [randomOrder [questionCount]].toString ();
+		string[] answerArray = answerString.Split ('%');
+		string correctAnswer = answerArray [0];
 
 		//Check what object was clicked, returns null if none was clicked
 		string userAnswer = CheckCollider();
@@ -471,8 +471,8 @@ public class GameManager : MonoBehaviour
 		// The expected tag is the second comma-separated field, so an entry with no comma throws
 		// IndexOutOfRangeException.
 		string[] correctAnswerSplit = correctAnswer.Split (',');
-		string type = correctAnswerSplit [1];
-		if (type == userAnswer) 
+		string correctTag = correctAnswerSplit [1];
+		if (correctTag == userAnswer) 
 		{
 			return true;
 		} 
@@ -489,14 +489,14 @@ public class GameManager : MonoBehaviour
 		if (hidedObjects == false) 
 		{
 			//Get object tags
-			string userAnswerString = answerList [randomOrder [questionCount]].toString ();
+			string answerString = answerList [randomOrder [questionCount]].toString ();
 			// The entry needs at least four '%' pieces, or the reads below throw.
-			string[] userAnswerArray = userAnswerString.Split ('%');
-			string correctAnswer = userAnswerArray [1];
-			string controlAnswer1 = userAnswerArray [2];
+			string[] answerArray = answerString.Split ('%');
+			string correctAnswer = answerArray [1];
+			string controlAnswer1 = answerArray [2];
 			// Every tag listed below must be on an active object in the scene, or
 			// FindGameObjectWithTag returns null.
-			string controlAnswer2 = userAnswerArray [3];
+			string controlAnswer2 = answerArray [3];
 
 			//Array list of all pickable objects 
 			string[] tags = new string[] {
