@@ -6,8 +6,8 @@ public class MenuManager : MonoBehaviour
 {
 	public AudioClip	audioClick;
 	public GUISkin		menuSkin;
-	public UnityEngine.Texture2D darkTexture;
-	public UnityEngine.Texture2D divider;
+	public Texture2D darkTexture;
+	public Texture2D divider;
 	public int 			scoreLevel1;
 	public int 			scoreLevel2;
 	public int 			scoreLevel3;

@@ -4,8 +4,8 @@ public class OptionsControl : MonoBehaviour
 {
 	public AudioClip	audioClick;
 	public GUISkin		optionsSkin;
-	public UnityEngine.Texture2D   optionsFrame;
-	public UnityEngine.Texture[] starFrames;
+	public Texture2D   optionsFrame;
+	public Texture[] starFrames;
 	
 	private int 		toolbarInt;
 	private string[] 	toolbarStrings;

@@ -3,9 +3,9 @@ using UnityEngine;
 public class PauseControl : MonoBehaviour
 {
 	public GUISkin			menuSkin;
-	public UnityEngine.Texture2D   darkTexture;
+	public Texture2D   darkTexture;
 	public GUISkin userPanelSkin;
-	public UnityEngine.Texture2D divider;
+	public Texture2D divider;
 	private float 			savedTimeScale;
 	
 	public Page				currentPage;
