@@ -38,9 +38,8 @@ public class OptionsControl : MonoBehaviour
 			// loading MainMenuScene). The click sound and the server IP commit happen only there,
 			// and Ok returns to whichever menu owns the dialog.
 			if (GlobalControl.globalLevelId == 0)
-				audio.PlayOneShot(audioClick, 0.5F);
-			if (GlobalControl.globalLevelId == 0)
 			{
+				audio.PlayOneShot(audioClick, 0.5F);
 				GlobalControl.AjustServerIp(inputServerIp);
 				this.GetComponent<MenuManager>().currentPage = Page.Main;
 			}
