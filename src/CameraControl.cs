@@ -124,11 +124,11 @@ public class CameraControl : MonoBehaviour
 	/// </summary>
 	float CalculateMinDistance(float maxAngle, float minAngle, float angle)
 	{
-		if(!(angle >= maxAngle + 10 || angle <= maxAngle)) 
+		if(angle > maxAngle && angle < maxAngle + 10) 
 			return 1.25f - (angle - maxAngle) * 0.04f; 
-		else if (!(angle >= minAngle +20 || angle <= minAngle))
+		else if (angle > minAngle && angle < minAngle + 20)
 			return (angle - minAngle) * 0.02f + 0.85f; 
-		else if (!(angle >= maxAngle || angle <= minAngle + 20))
+		else if (angle > minAngle + 20 && angle < maxAngle)
 			return 1.25f;
 		return 0.85f;
 	}
