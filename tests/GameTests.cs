@@ -1,4 +1,4 @@
-//Each job of the game, run through examples/Player's scenes and commands against stubs/GameServer
+//The game's menus, levels and pause, run through examples/Player's scenes and commands against stubs/GameServer
 using System.Net;
 using System.Net.Sockets;
 using UnityEngine;
